@@ -126,6 +126,14 @@ namespace InstanceConfigurer
             };
         }
 
+        /// <summary>
+        /// Every storage account is read from the role's service configuration.
+        /// </summary>
+        private static void ConfigureTableStorageAccess()
+        {
+            Microsoft.WindowsAzure.CloudStorageAccount.SetConfigurationSettingPublisher(PublishConfigurationSetting);
+        }
+
         private static void SetupApplicationTableStorage()
         {
         }
