@@ -42,4 +42,104 @@ public class SiteTests : IAsyncLifetime
             Assert.Contains("href=\"GuidePage2.aspx\"", html);
         }
     }
+
+    [Fact]
+    public async Task ConfigureOpensWithDefaultsWhenNothingIsStored()
+    {
+        string html = await Get("Configure.aspx");
+        Assert.Equal("Configuration not set.", Label(html, "LabelPartitionKey"));
+        Assert.Equal(new[] { "2", "1", "1", "1" }, new[] { "TextBoxMaxInstances", "TextBoxMinInstances", "TextBoxStepUp", "TextBoxStepDown" }.Select(box => Box(html, box)));
+        Assert.Equal("WorkerRole1", Box(html, "TextBoxRoleName"));
+    }
+
+    [Fact]
+    public async Task SaveWithEveryIdentityBoxEmptyStoresNothing()
+    {
+        string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonSave", ("TextBoxRoleName", ""));
+        Assert.Equal("Configuration data is missing.", Label(html, "LabelError"));
+        Assert.Empty(await Rows(Configurations));
+    }
+
+    [Fact]
+    public async Task SaveStoresTheConfigurationAndInitializesCounterSettings()
+    {
+        string html = await SaveConfiguration();
+        Assert.Equal("", Label(html, "LabelError"));
+        Assert.Equal("InstanceController", Label(html, "LabelPartitionKey"));
+        var row = await Row(Configurations, "InstanceController", "WorkerRole1");
+        Assert.Equal("sub-1", row.Properties["SubscriptionID"].StringValue);
+        Assert.Equal("Production", row.Properties["Slot"].StringValue);
+        Assert.Equal("WorkerRole1", row.Properties["RoleName"].StringValue);
+        Assert.Equal(Box(html, "TextBoxDeploymentID"), row.Properties["DeploymentID"].StringValue);
+        Assert.NotEmpty(row.Properties["DeploymentID"].StringValue);
+        Assert.Equal(4, row.Properties["MaxInstances"].Int32Value);
+        // RequestsQueued has a polling interval of 0 in the data file, so it gets no row.
+        Assert.Equal(new[] { "AvailableMBytes", "PercentProcessorTime" }, (await Rows(CounterSettings, "sub-1")).Select(r => r.RowKey));
+    }
+
+    [Fact]
+    public async Task ViewReadsTheStoredConfigurationBack()
+    {
+        string html = await Post("Configure.aspx", await SaveConfiguration(), "ButtonView",
+            ("TextBoxSubscriptionID", "typed"), ("Slot", "RadioButton1"), ("TextBoxTopTheshold", ""));
+        Assert.Equal("Auto Instance Mode", Label(html, "LabelMode"));
+        Assert.Equal("sub-1", Box(html, "TextBoxSubscriptionID"));
+        Assert.Equal("4", Box(html, "TextBoxMaxInstances"));
+        Assert.True(IsChecked(html, "RadioButton2"));
+        Assert.Equal(("80", "20"), (Box(html, "TextBoxTopTheshold"), Box(html, "TextBoxBottomThreshold")));
+    }
+
+    [Fact]
+    public async Task DeleteRemovesTheCounterSettingsGroupAndTheConfiguration()
+    {
+        await Seed(CounterSettings, "sub-2", "PercentProcessorTime");
+        string html = await Post("Configure.aspx", await SaveConfiguration(), "ButtonDelete");
+        Assert.Null(await Row(Configurations, "InstanceController", "WorkerRole1"));
+        Assert.Empty(await Rows(CounterSettings, "sub-1"));
+        Assert.Single(await Rows(CounterSettings, "sub-2"));
+        Assert.Equal("Configuration not set.", Label(html, "LabelPartitionKey"));
+        Assert.Equal("", Box(html, "TextBoxSubscriptionID"));
+    }
+
+    [Fact]
+    public async Task InitializeTakesTheTypedThresholdsOnlyWhenDefaultsAreOff()
+    {
+        await SaveConfiguration();
+        string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonInitialize",
+            ("CheckBoxUseDefaults", null), ("TextBoxTopTheshold", "90"), ("TextBoxBottomThreshold", "10"));
+        Assert.Equal("", Label(html, "LabelError"));
+        var processor = await Row(CounterSettings, "sub-1", "PercentProcessorTime");
+        Assert.Equal((90, 10), (processor.Properties["IncThreshold"].Int32Value, processor.Properties["DecThreshold"].Int32Value));
+        Assert.Equal(100, (await Row(CounterSettings, "sub-1", "AvailableMBytes")).Properties["IncThreshold"].Int32Value);
+    }
+
+    [Fact]
+    public async Task InitializeWithoutAStoredConfigurationFails()
+    {
+        string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonInitialize");
+        Assert.Equal("Failed - Could not find configuration data row.", Label(html, "LabelError"));
+        Assert.Empty(await Rows(CounterSettings));
+    }
+
+    [Fact]
+    public async Task RemoveClearsTheDiagnosticsCounterRows()
+    {
+        await Seed(Diagnostics, "0635000000000000000", "row-1");
+        await Seed(Diagnostics, "0635000000000000001", "row-2");
+        string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonRemove");
+        Assert.Equal("True", Label(html, "LabelError"));
+        Assert.Empty(await Rows(Diagnostics));
+    }
+
+    [Fact]
+    public async Task ClearLogsDeletesTheRowKeysStateLogGroupsAndNamesTheEmptyOnes()
+    {
+        await Seed(StateLogs, "WorkerRole1__Decrement", "1");
+        await Seed(StateLogs, "WorkerRole1__Decrement", "2");
+        await Seed(StateLogs, "WorkerRole1__Increment", "1");
+        await Seed(StateLogs, "OtherRole__Manual", "1");
+        string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonClearLogs");
+        Assert.Equal("Delete Logs ManualMode Group - No log data rows found.", Label(html, "LabelError"));
+        Assert.Equal(new[] { "OtherRole__Manual" }, (await Rows(StateLogs)).Select(r => r.PartitionKey));
+    }
 }
