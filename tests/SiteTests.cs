@@ -142,4 +142,50 @@ public class SiteTests : IAsyncLifetime
         Assert.Equal("Delete Logs ManualMode Group - No log data rows found.", Label(html, "LabelError"));
         Assert.Equal(new[] { "OtherRole__Manual" }, (await Rows(StateLogs)).Select(r => r.PartitionKey));
     }
+
+    [Fact]
+    public async Task ManualOpensWithTheStoredConfigurationOrEmptyFields()
+    {
+        string html = await Get("Manual.aspx");
+        Assert.Equal(("", ""), (Label(html, "LabelPartitionKey"), Box(html, "TextBoxManualInstanceCount")));
+        await SaveConfiguration();
+        html = await Get("Manual.aspx");
+        Assert.Equal(("InstanceController", "WorkerRole1", "WorkerRole1"), (Label(html, "LabelPartitionKey"), Label(html, "LabelRowKey"), Label(html, "LabelRoleName")));
+        Assert.Equal("0", Box(html, "TextBoxManualInstanceCount"));
+        Assert.True(IsChecked(html, "RadioButtonMode1"));
+    }
+
+    [Fact]
+    public async Task ManualUpdateRejectsAnEmptyOrZeroCount()
+    {
+        await SaveConfiguration();
+        foreach (string count in new[] { "", "0" })
+        {
+            string html = await Post("Manual.aspx", await Get("Manual.aspx"), "ButtonUpdate", ("Mode", "RadioButtonMode2"), ("TextBoxManualInstanceCount", count));
+            Assert.Equal("ERROR: Configuration instance count is invalid (must be 1 or higher).", Label(html, "LabelError"));
+        }
+        Assert.False((await Row(Configurations, "InstanceController", "WorkerRole1")).Properties["ManualMode"].BooleanValue);
+    }
+
+    [Fact]
+    public async Task ManualUpdateStoresTheModeAndCount()
+    {
+        await SaveConfiguration();
+        string html = await Post("Manual.aspx", await Get("Manual.aspx"), "ButtonUpdate", ("Mode", "RadioButtonMode2"), ("TextBoxManualInstanceCount", "3"));
+        Assert.Equal("Update Started", Label(html, "LabelError"));
+        html = await Get("Manual.aspx");
+        Assert.Equal("3", Box(html, "TextBoxManualInstanceCount"));
+        Assert.True(IsChecked(html, "RadioButtonMode2"));
+        Assert.Equal("Manual Mode", Label(await Get("Configure.aspx"), "LabelMode"));
+    }
+
+    [Fact]
+    public async Task SetIntervalsWritesTheProcessorCounterIntervalsAndKeepsItsThresholds()
+    {
+        await SaveConfiguration();
+        await Post("Manual.aspx", await Get("Manual.aspx"), "ButtonSetIntervals", ("TextBoxFastAttack", "5"),
+            ("TextBoxLongInterval", "600"), ("TextBoxShortInterval", "120"), ("TextBoxSpinUpDelay", "300"));
+        var row = (await Row(CounterSettings, "sub-1", "PercentProcessorTime")).Properties;
+        Assert.Equal(new int?[] { 5, 600, 120, 300, 80, 20 }, new[] { "FastAttack", "LongInterval", "ShortInterval", "SpinUpDelay", "IncThreshold", "DecThreshold" }.Select(name => row[name].Int32Value));
+    }
 }
