@@ -84,7 +84,16 @@ namespace InstanceController
                     {
                         row.ETag = "*";
                     }
-                    _table.Execute(TableOperation.Delete(row));
+                    OperationContext context = new OperationContext();
+                    try
+                    {
+                        _table.Execute(TableOperation.Delete(row), null, context);
+                    }
+                    catch (StorageException e) when (e.RequestInformation.HttpStatusCode == 404 && context.RequestResults.Count > 1)
+                    {
+                        // Under Mono a send can fail after the server has done the delete; the
+                        // client's retry then finds the row gone.
+                    }
                     count++;
                 }
                 return count;
