@@ -80,10 +80,20 @@ namespace InstanceConfigurer
 
         private void SetIntervals()
         {
-            // Only the PercentProcessorTime row for this subscription is changed. int.Parse throws
-            // on an empty or non-numeric box, and Read returning null would fail at the first
-            // assignment.
+            // Only the PercentProcessorTime row for this subscription is changed. Each box is
+            // parsed twice, once to check and once to store.
             CounterSettingsDataModel cs = CounterSettingsDataMethods.Read(Global.ConfigurationDataModel.SubscriptionID, "PercentProcessorTime");
+            if (cs == null)
+            {
+                LabelError.Text = "ERROR: Counter settings are missing.";
+                return;
+            }
+            if (!int.TryParse(TextBoxFastAttack.Text, out int value) || !int.TryParse(TextBoxLongInterval.Text, out value) ||
+                !int.TryParse(TextBoxShortInterval.Text, out value) || !int.TryParse(TextBoxSpinUpDelay.Text, out value))
+            {
+                LabelError.Text = "ERROR: Interval values must be whole numbers.";
+                return;
+            }
             cs.FastAttack = int.Parse(TextBoxFastAttack.Text);
             cs.LongInterval = int.Parse(TextBoxLongInterval.Text);
             cs.ShortInterval = int.Parse(TextBoxShortInterval.Text);
@@ -92,7 +102,8 @@ namespace InstanceConfigurer
         }
 
         /// <summary>
-        /// Rejects a missing model or a count below 1 before anything is written. The count is
+        /// Rejects a missing model, or a count that is not a whole number of 1 or higher, before
+        /// anything is written. The count is
         /// parsed twice, once to check and once to store.
         /// </summary>
         private void SaveConfigurationSettings()
@@ -102,7 +113,7 @@ namespace InstanceConfigurer
                 LabelError.Text = "ERROR: Configuration data is missing.";
                 
             }
-            else if (String.IsNullOrEmpty(TextBoxManualInstanceCount.Text) || int.Parse(TextBoxManualInstanceCount.Text) <= 0)
+            else if (String.IsNullOrEmpty(TextBoxManualInstanceCount.Text) || !int.TryParse(TextBoxManualInstanceCount.Text, out int count) || count <= 0)
             {
                 LabelError.Text = "ERROR: Configuration instance count is invalid (must be 1 or higher).";
             }
