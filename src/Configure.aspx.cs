@@ -153,7 +153,8 @@ namespace InstanceConfigurer
         }
 
         /// <summary>
-        /// Stops only when every identity field is empty; one filled box is enough to go on.
+        /// Stops when every identity field is empty, or when an instance or step box is not a whole
+        /// number; one filled identity box is enough to go on.
         /// Deployment ID and role name are always overwritten from the environment and settings,
         /// not taken from the form.
         /// </summary>
@@ -171,6 +172,11 @@ namespace InstanceConfigurer
             {
                 LabelError.Text = "Configuration data is missing.";
                 
+            }
+            else if (!int.TryParse(TextBoxMaxInstances.Text, out int value) || !int.TryParse(TextBoxMinInstances.Text, out value) ||
+                     !int.TryParse(TextBoxStepDown.Text, out value) || !int.TryParse(TextBoxStepUp.Text, out value))
+            {
+                LabelError.Text = "Instance and step values must be whole numbers.";
             }
             else
             {
@@ -200,8 +206,7 @@ namespace InstanceConfigurer
                 else
                     LabelError.Text = "Failed to save configuration.";
 
-                // This overwrites the save result, so a failed save message never stays shown.
-                LabelError.Text = InitializePerformanceCountersConfigurationSettings();
+                LabelError.Text += InitializePerformanceCountersConfigurationSettings();
             }
         }
 
@@ -255,6 +260,11 @@ namespace InstanceConfigurer
             if(config == null)
             {
                 return "Failed - Could not find configuration data row.";
+            }
+            if (CheckBoxUseDefaults.Checked == false &&
+                (!int.TryParse(TextBoxBottomThreshold.Text, out int threshold) || !int.TryParse(TextBoxTopTheshold.Text, out threshold)))
+            {
+                return "Failed - Thresholds must be whole numbers.";
             }
             //Getting performance counter items
             List<WADConfigureWebRole.PerformanceCounterItem> perfCounters =
@@ -330,8 +340,7 @@ namespace InstanceConfigurer
                 return "Failed - Could not find configuration data row.";
             }
 
-            // Keyed by role name, unlike the subscription-keyed rows written above.
-            CounterSettingsDataModel cs = new CounterSettingsDataModel(config.RoleName, rowKey);
+            CounterSettingsDataModel cs = new CounterSettingsDataModel(config.SubscriptionID, rowKey);
             if (CounterSettingsDataMethods.DeleteCounterSettings(cs, true, false) == false) 
             return "Delete Settings Failed - Could not find Counter Settings data rows for. " + cs.CounterName;
 

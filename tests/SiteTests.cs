@@ -53,10 +53,15 @@ public class SiteTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task SaveWithEveryIdentityBoxEmptyStoresNothing()
+    public async Task SaveWithMissingOrNonNumericInputOrAFailedWriteSaysSoAndStoresNothing()
     {
         string html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonSave", ("TextBoxRoleName", ""));
         Assert.Equal("Configuration data is missing.", Label(html, "LabelError"));
+        html = await SaveConfiguration(("TextBoxStepUp", "one"));
+        Assert.Equal("Instance and step values must be whole numbers.", Label(html, "LabelError"));
+        // Table storage refuses a string property longer than 32K characters.
+        html = await SaveConfiguration(("TextBoxCertificateThumbPrint", new string('a', 33000)));
+        Assert.StartsWith("Failed to save configuration.", Label(html, "LabelError"));
         Assert.Empty(await Rows(Configurations));
     }
 
@@ -111,6 +116,10 @@ public class SiteTests : IAsyncLifetime
         var processor = await Row(CounterSettings, "sub-1", "PercentProcessorTime");
         Assert.Equal((90, 10), (processor.Properties["IncThreshold"].Int32Value, processor.Properties["DecThreshold"].Int32Value));
         Assert.Equal(100, (await Row(CounterSettings, "sub-1", "AvailableMBytes")).Properties["IncThreshold"].Int32Value);
+        html = await Post("Configure.aspx", await Get("Configure.aspx"), "ButtonInitialize",
+            ("CheckBoxUseDefaults", null), ("TextBoxTopTheshold", ""), ("TextBoxBottomThreshold", "5"));
+        Assert.Equal("Failed - Thresholds must be whole numbers.", Label(html, "LabelError"));
+        Assert.Equal(10, (await Row(CounterSettings, "sub-1", "PercentProcessorTime")).Properties["DecThreshold"].Int32Value);
     }
 
     [Fact]
@@ -156,10 +165,10 @@ public class SiteTests : IAsyncLifetime
     }
 
     [Fact]
-    public async Task ManualUpdateRejectsAnEmptyOrZeroCount()
+    public async Task ManualUpdateRejectsAnEmptyZeroOrNonNumericCount()
     {
         await SaveConfiguration();
-        foreach (string count in new[] { "", "0" })
+        foreach (string count in new[] { "", "0", "3x" })
         {
             string html = await Post("Manual.aspx", await Get("Manual.aspx"), "ButtonUpdate", ("Mode", "RadioButtonMode2"), ("TextBoxManualInstanceCount", count));
             Assert.Equal("ERROR: Configuration instance count is invalid (must be 1 or higher).", Label(html, "LabelError"));
@@ -187,5 +196,18 @@ public class SiteTests : IAsyncLifetime
             ("TextBoxLongInterval", "600"), ("TextBoxShortInterval", "120"), ("TextBoxSpinUpDelay", "300"));
         var row = (await Row(CounterSettings, "sub-1", "PercentProcessorTime")).Properties;
         Assert.Equal(new int?[] { 5, 600, 120, 300, 80, 20 }, new[] { "FastAttack", "LongInterval", "ShortInterval", "SpinUpDelay", "IncThreshold", "DecThreshold" }.Select(name => row[name].Int32Value));
+    }
+
+    [Fact]
+    public async Task SetIntervalsRejectsANonNumericIntervalOrAMissingCounterRow()
+    {
+        await SaveConfiguration();
+        string html = await Post("Manual.aspx", await Get("Manual.aspx"), "ButtonSetIntervals", ("TextBoxFastAttack", "5"),
+            ("TextBoxLongInterval", ""), ("TextBoxShortInterval", "120"), ("TextBoxSpinUpDelay", "300"));
+        Assert.Equal("ERROR: Interval values must be whole numbers.", Label(html, "LabelError"));
+        Assert.Equal(0, (await Row(CounterSettings, "sub-1", "PercentProcessorTime")).Properties["FastAttack"].Int32Value);
+        await Clear(CounterSettings);
+        html = await Post("Manual.aspx", html, "ButtonSetIntervals", ("TextBoxLongInterval", "600"));
+        Assert.Equal("ERROR: Counter settings are missing.", Label(html, "LabelError"));
     }
 }
