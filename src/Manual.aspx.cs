@@ -103,8 +103,7 @@ namespace InstanceConfigurer
 
         /// <summary>
         /// Rejects a missing model, or a count that is not a whole number of 1 or higher, before
-        /// anything is written. The count is
-        /// parsed twice, once to check and once to store.
+        /// anything is written. The count is parsed twice, once to check and once to store.
         /// </summary>
         private void SaveConfigurationSettings()
         {
