@@ -132,9 +132,7 @@ namespace InstanceConfigurer
                 TextBoxStepUp.Text = Global.ConfigurationDataModel.IncrementStepValue.ToString ();
             if(Global.ConfigurationDataModel.Slot != null)
             {
-                string value = Global.ConfigurationDataModel.Slot;
-                value = value.ToLower();
-                if (value.StartsWith("s"))
+                if (Global.ConfigurationDataModel.Slot.ToLower().StartsWith("s"))
                     RadioButton1.Checked = true;
                 else
                     RadioButton2.Checked = true;
